@@ -1,5 +1,5 @@
+using System;
 using System.CodeDom.Compiler;
-using AgClockingTimeDalbedex.iOS.Models;
 using Foundation;
 using RestSharp;
 using System.Net;
@@ -24,6 +24,10 @@ namespace BririLio.iOS
         public string DataHelper { private get; set; }
 
         private string ScannedCode { get; set; }
+
+        public PartTwoController(IntPtr handle) : base(handle)
+        {
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ViewDidLoad()

@@ -1,7 +1,6 @@
 using System.CodeDom.Compiler;
 using System;
 using BririLio.iOS.Helpers;
-using AgClockingTimeDalbedex.iOS.Models;
 using Foundation;
 using RestSharp;
 using UIKit;
@@ -30,6 +29,10 @@ namespace BririLio.iOS
         /// ViewDidLoad deserializes it.
         /// </summary>
         public string DataHelper { private get; set; }
+
+        public SummaryController(IntPtr handle) : base(handle)
+        {
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ViewDidLoad()

@@ -1,5 +1,5 @@
+using System;
 using System.CodeDom.Compiler;
-using AgClockingTimeDalbedex.iOS.Models;
 using Foundation;
 using RestSharp;
 using UIKit;
@@ -22,6 +22,10 @@ namespace BririLio.iOS
         /// screen.
         /// </summary>
         public string DataHelper { private get; set; }
+
+        public SummaryOutController(IntPtr handle) : base(handle)
+        {
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ViewDidLoad()

@@ -1,6 +1,6 @@
 using Acr.UserDialogs;
 using BririLio.iOS.Helpers;
-using BririLio.iOS.Helpers.Models;
+using static BririLio.iOS.Helpers.Models;
 using Foundation;
 using Newtonsoft.Json;
 using RestSharp;

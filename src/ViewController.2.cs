@@ -3,14 +3,12 @@ using System.Threading.Tasks;
 using System.CodeDom.Compiler;
 using UIKit;
 using Foundation;
-using AgClockingTimeDalbedex.iOS.Models;
 using RestSharp;
 using System.Net;
 using Newtonsoft.Json;
 using BririLio.iOS.Helpers;
 using BririLio.iOS.Models;
 using System.Runtime.CompilerServices;
-using CoreGraphics;
 using ZXing.Mobile;
 
 namespace BririLio.iOS
@@ -26,6 +24,10 @@ namespace BririLio.iOS
         /// Nothing in this class reads or writes this.
         /// </summary>
         private bool isOk { get; set; }
+
+        public ViewController(IntPtr handle) : base(handle)
+        {
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ViewDidLoad()
