@@ -28,6 +28,9 @@ namespace UIKit
 		internal static Type Registered(string name) =>
 			Assembly.GetEntryAssembly().GetTypes().First(t => t.GetCustomAttribute<RegisterAttribute>(false)?.Name == name);
 
+		static UINavigationController Navigation => window.RootViewController as UINavigationController;
+		static UIViewController Top => Navigation?.Top ?? window.RootViewController;
+
 		internal static void Start() => main = Thread.CurrentThread;
 
 		internal static void Invoke(Action action)
@@ -57,12 +60,10 @@ namespace UIKit
 
 		static void Render()
 		{
-			var navigation = window.RootViewController as UINavigationController;
-			var top = navigation?.Top ?? window.RootViewController;
-			var text = new StringBuilder($"== {top.Name}\n");
-			foreach (var view in top.Views)
+			var text = new StringBuilder($"== {Top.Name}\n");
+			foreach (var view in Top.Views)
 				view.Print(text);
-			if (navigation != null && !navigation.BarHidden && navigation.Stack.Count > 1)
+			if (Navigation?.BackShown == true)
 				text.Append("[back]\n");
 			if (Camera != null)
 				text.Append($"camera: {string.Join(" | ", new[] { Camera.TopText, Camera.BottomText }.Where(t => t != null))}\n");
@@ -103,10 +104,8 @@ namespace UIKit
 
 		static bool Apply(string command, string argument)
 		{
-			var navigation = window.RootViewController as UINavigationController;
-			var top = navigation?.Top ?? window.RootViewController;
 			var free = Alerts.Count == 0 && Loading == null && Camera == null;
-			var view = top.Views.FirstOrDefault(v => v.Name == argument.Split(' ')[0]);
+			var view = Top.Views.FirstOrDefault(v => v.Name == argument.Split(' ')[0]);
 			switch (command)
 			{
 				case "tap" when free && view is UIButton button:
@@ -121,8 +120,8 @@ namespace UIKit
 					Camera = null;
 					camera.Finish(argument);
 					return true;
-				case "back" when free && navigation != null && !navigation.BarHidden && navigation.Stack.Count > 1:
-					navigation.PopViewController(true);
+				case "back" when free && Navigation?.BackShown == true:
+					Navigation.PopViewController(true);
 					return true;
 			}
 			return false;

@@ -147,6 +147,7 @@ namespace UIKit
 		protected internal UINavigationController(IntPtr handle) : base(handle) { }
 
 		internal UIViewController Top => Stack[^1];
+		internal bool BackShown => !BarHidden && Stack.Count > 1;
 
 		public void PushViewController(UIViewController viewController, bool animated)
 		{
