@@ -16,8 +16,7 @@ namespace BririLio.iOS
     public partial class PartTwoController : UIViewController
     {
         /// <summary>
-        /// Decides both the event sent and which popup text is shown. Nothing in this class assigns
-        /// it, so it keeps its default.
+        /// Decides the event sent. Nothing in this class assigns it, so it keeps its default.
         /// </summary>
         private bool isOk { get; set; }
 
@@ -67,16 +66,17 @@ namespace BririLio.iOS
         {
             InvokeOnMainThread(() =>
             {
+                var navigation = NavigationController;
                 if (check)
                     this.PopupAlert(
                        "Popup.Ok.Clocked".Translate(),
-                        () => NavigationController.PushViewController(
+                        () => navigation.PushViewController(
                             this.GetViewController("PartThree"), true));
 
                 else
                     this.PopupAlert(
                         "Popup.Ok.AlreadyIn".Translate(),
-                        () => NavigationController.PushViewController(
+                        () => navigation.PushViewController(
                             this.GetViewController("PartThree"), true));
                 NavigationController.PopViewController(true);
             });
@@ -114,17 +114,16 @@ namespace BririLio.iOS
                         // navigation must run there.
                         InvokeOnMainThread(() =>
                         {
-                            // The popup key depends on both the HTTP status and isOk. With isOk
-                            // false, a non-OK reply shows "Popup.Save.Ok".
+                            var navigation = NavigationController;
                             if (historyTask.Result.StatusCode == HttpStatusCode.OK)
                                 this.PopupAlert(
-                                    (isOk ? "Popup.Save.Ok" : "Popup.Save.Error").Translate(),
-                                    () => NavigationController.PushViewController(
+                                    "Popup.Save.Ok".Translate(),
+                                    () => navigation.PushViewController(
                                         this.GetViewController("PartThree"), true));
                             else
                                 this.PopupAlert(
-                                    (isOk ? "Popup.Save.Error" : "Popup.Save.Ok").Translate(),
-                                    () => NavigationController.PushViewController(
+                                    "Popup.Save.Error".Translate(),
+                                    () => navigation.PushViewController(
                                         this.GetViewController("PartThree"), true));
                             NavigationController.PopViewController(true);
                         });
@@ -134,7 +133,7 @@ namespace BririLio.iOS
                 else
                     InvokeOnMainThread(() =>
                         this.PopupAlert(
-                            (isOk ? "Popup.Save.Error" : "Popup.Save.Ok").Translate(),
+                            "Popup.Save.Error".Translate(),
                             () => NavigationController.PushViewController(
                                 this.GetViewController("PartThree"), true)));
             });

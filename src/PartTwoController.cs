@@ -46,6 +46,7 @@ namespace BririLio.iOS
                 TopText = "Hold camera up to QR code to scan",
                 BottomText = "QR code will automatically scan",
             };
+            ScannedCode = null;
 
             Task.Run(async () =>
             {
@@ -106,7 +107,7 @@ namespace BririLio.iOS
             });
         }
 
-        void PopupResponse(bool check)
+        async void PopupResponse(bool check)
         {
             if (check)
             {
@@ -121,7 +122,7 @@ namespace BririLio.iOS
                 API _api = new API();
 
                 var request = new RestRequest("api/ams/clockstatus?operatorNumber=" + model.OperatorNumber.Trim(), Method.GET);
-                var response = _api.GetClient().Execute(request);
+                var response = await _api.GetClient().ExecuteAsync(request);
 
                 if (response.IsSuccessful)
                 {
@@ -154,6 +155,7 @@ namespace BririLio.iOS
 
                     InvokeOnMainThread(() =>
                     {
+                        UserDialogs.Instance.HideLoading();
                         UIAlertView alert = new UIAlertView("Error", "Something went wrong", null, "OK", null);
                         alert.Show();
                     });

@@ -29,6 +29,7 @@ namespace BririLio.iOS
             base.ViewDidLoad();
 
             model = JsonConvert.DeserializeObject<DataHelperModel>(DataHelper);
+            SelectedCode = null;
 
             txtAccountNumber.Text = model.AccountNumber;
             txtOperator.Text = model.OperatorNumber + " " + model.OperatorName;
@@ -109,7 +110,7 @@ namespace BririLio.iOS
 
         [Action("BtnSaveIn_TouchUpInside:")]
         [GeneratedCode("iOS Designer", "1.0")]
-        void BtnSaveIn_TouchUpInside(UIButton sender)
+        async void BtnSaveIn_TouchUpInside(UIButton sender)
         {
 
             if (String.IsNullOrEmpty(SelectedCode) || SelectedCode == "Please select")
@@ -132,7 +133,7 @@ namespace BririLio.iOS
 
             API _api = new API();
             var request = new RestRequest("api/ams/clockin?accountNumber=" + model.AccountNumber + "&OperatorNumber=" + model.OperatorNumber + "&OperationCode=" + SelectedCode, Method.GET);
-            var r = _api.GetClient().Execute(request);
+            var r = await _api.GetClient().ExecuteAsync(request);
             string json = r.Content;
 
             InvokeOnMainThread(() =>

@@ -63,16 +63,17 @@ namespace BririLio.iOS
         {
             InvokeOnMainThread(() =>
             {
+                var navigation = NavigationController;
                 if (check)
                     this.PopupAlert(
                        "Popup.Ok.ClockOuted".Translate(),
-                        () => NavigationController.PushViewController(
+                        () => navigation.PushViewController(
                             this.GetViewController("PartThree"), true));
 
                 else
                     this.PopupAlert(
                         "Popup.Error.UnknownError".Translate(),
-                        () => NavigationController.PushViewController(
+                        () => navigation.PushViewController(
                             this.GetViewController("PartThree"), true));
                 NavigationController.PopViewController(true);
             });

@@ -39,7 +39,7 @@ namespace BririLio.iOS
             // Release any cached data, images, etc that aren't in use.
         }
 
-        void PopupResponse(bool check)
+        async void PopupResponse(bool check)
         {
             if (check)
             {
@@ -53,7 +53,7 @@ namespace BririLio.iOS
 
                 API _api = new API();
                 var request = new RestRequest("api/ams/clockout?accountNumber=" + model.AccountNumber + "&OperatorNumber=" + model.OperatorNumber, Method.GET);
-                var r = _api.GetClient().Execute(request);
+                var r = await _api.GetClient().ExecuteAsync(request);
                 string json = r.Content;
 
                 InvokeOnMainThread(() =>

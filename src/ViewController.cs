@@ -48,6 +48,7 @@ namespace BririLio.iOS
 			scanner.BottomText = "QR code will automatically scan";          //Set the text (optional) 
 
 			//Start scanning
+			ScannedCode = null;
 			Task.Run(async () => {
 				var scanResult = await scanner.Scan();
 				if (string.IsNullOrEmpty(scanResult.Text))
@@ -61,7 +62,7 @@ namespace BririLio.iOS
 					UserDialogs.Instance.ShowLoading("Please wait");
 				});
 				ScannedCode = scanResult.Text;
-				HandleScanResult(scanResult.Text);
+				await HandleScanResult(scanResult.Text);
 			}).ContinueWith(t =>
 			{
 				InvokeOnMainThread(() =>
@@ -83,7 +84,7 @@ namespace BririLio.iOS
 			});
 		}
 
-		private async void HandleScanResult(string result)
+		private async Task HandleScanResult(string result)
 		{
 			string msg = "";
 			isOk = false;

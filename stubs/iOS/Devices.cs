@@ -90,8 +90,13 @@ namespace Plugin.Geolocator
 		public bool IsGeolocationAvailable => position != null;
 		public bool IsGeolocationEnabled => position != null;
 
-		public Task<Position> GetLastKnownLocationAsync() => Task.FromResult(position);
+		// The device answers later, never at once.
+		public async Task<Position> GetLastKnownLocationAsync()
+		{
+			await Task.Yield();
+			return position;
+		}
 
-		public Task<Position> GetPositionAsync(TimeSpan? timeout = null, CancellationToken? token = null, bool includeHeading = false) => Task.FromResult(position);
+		public Task<Position> GetPositionAsync(TimeSpan? timeout = null, CancellationToken? token = null, bool includeHeading = false) => GetLastKnownLocationAsync();
 	}
 }

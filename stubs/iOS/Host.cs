@@ -45,9 +45,17 @@ namespace UIKit
 			done.Wait();
 		}
 
+		// As on iOS, an await on the main thread resumes on the main loop.
+		sealed class MainLoop : SynchronizationContext
+		{
+			public override void Post(SendOrPostCallback work, object state) => queue.Add(() => work(state));
+			public override void Send(SendOrPostCallback work, object state) => Invoke(() => work(state));
+		}
+
 		internal static void Run(UIWindow shown)
 		{
 			window = shown;
+			SynchronizationContext.SetSynchronizationContext(new MainLoop());
 			new Thread(ReadCommands) { IsBackground = true }.Start();
 			Render();
 			for (Action action; (action = queue.Take()) != stop;)

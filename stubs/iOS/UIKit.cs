@@ -113,7 +113,7 @@ namespace UIKit
 
 		public UIStoryboard Storyboard { get; internal set; }
 
-		// Kept after a pop, so that work still pending on a popped screen finds its navigation.
+		// Null again once the screen is popped, as on iOS.
 		public UINavigationController NavigationController { get; internal set; }
 
 		public virtual void ViewDidLoad() { }
@@ -162,6 +162,7 @@ namespace UIKit
 				return null;
 			var top = Top;
 			Stack.Remove(top);
+			top.NavigationController = null;
 			return top;
 		}
 
@@ -169,6 +170,8 @@ namespace UIKit
 		{
 			var popped = Stack.Skip(1).ToArray();
 			Stack.RemoveRange(1, popped.Length);
+			foreach (var controller in popped)
+				controller.NavigationController = null;
 			return popped;
 		}
 

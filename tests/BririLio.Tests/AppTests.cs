@@ -40,6 +40,7 @@ namespace BririLio.Tests
 			var output = ToSummary("op100");
 
 			Assert.Contains("alert: Are you: Ann Smith\n  0 No\n  1 Yes\n", output);
+			Assert.Contains("loading: Checking status...", output);
 			Assert.Equal("== SummaryController\ntxtAccountNumber: SITE1\ntxtOperator: OP100 Ann Smith\npvCodes:\n"
 				+ "  > 0 Please select\n    1 PACK\n    2 LOAD\n[btnSaveIn] Save\n[btnCancelIn] Cancel\n", Last(output));
 		}
@@ -49,6 +50,7 @@ namespace BririLio.Tests
 		{
 			var output = ToSummary("OP100", "pick pvCodes 2", "tap btnSaveIn", "alert 0");
 
+			Assert.Contains("loading: Saving data...", output);
 			Assert.Contains("alert: Success: Operator OP100 clocked in.", output);
 			Assert.StartsWith("== ViewController", Last(output));
 			Assert.Contains("\"clockInOutOperationCode\":\"LOAD\"", server.Get("api/ams/clockstatus?operatorNumber=OP100"));
@@ -63,6 +65,7 @@ namespace BririLio.Tests
 
 			Assert.Matches(@"== SummaryOutController\ntxtAccountNumber: SITE1\ntxtOperator: OP200 Bob Jones\ntxtCode: PACK\n"
 				+ @"txtDate: \d{4}-\d\d-\d\d \d\d:\d\d\ntxtHours: 0\.00\n", output);
+			Assert.Contains("loading: Saving data...", output);
 			Assert.Contains("alert: Success: Operator OP200 clocked out", output);
 			Assert.StartsWith("== ViewController", Last(output));
 			Assert.Contains("\"clockInOutStatus\":\"N\"", server.Get("api/ams/clockstatus?operatorNumber=OP200"));
@@ -98,12 +101,26 @@ namespace BririLio.Tests
 		[Theory]
 		[InlineData("scan OP300", "Error: User not active")]
 		[InlineData("scan", "Warning: Operation cancelled or code is unreadable")]
-		public void OperatorScan_Errors(string scan, string alert)
+		[InlineData("scan OP200;alert 0;tap btnStartScan;scan;alert 0", "Warning: Operation cancelled or code is unreadable")]
+		public void OperatorScan_Errors(string script, string alert)
 		{
-			var last = Last(Run(ToOperatorScan.Append(scan).ToArray()));
+			var last = Last(Run(ToOperatorScan.Concat(script.Split(';')).ToArray()));
 
 			Assert.StartsWith("== PartTwoController\n", last);
 			Assert.Contains("alert: " + alert, last);
+		}
+
+		[Fact]
+		public void OperatorScan_WithTheServerGone_HidesTheLoadingBehindTheError()
+		{
+			using var app = server.Start(App);
+			app.Type(ToOperatorScan.Append("scan OP100").ToArray());
+			app.WaitFor("alert: Are you");
+			server.Dispose();
+			app.Type("alert 1");
+
+			Assert.Equal("== PartTwoController\n[btnStartScan] Scan operator\n[btnBackToMain] Back\n"
+				+ "alert: Error: Something went wrong\n  0 OK\n", Last(app.End()));
 		}
 
 		[Theory]
@@ -112,8 +129,9 @@ namespace BririLio.Tests
 		public void ClockIn_Errors(bool clockedInMeanwhile, string reply)
 		{
 			using var app = server.Start(App);
-			app.Type(ToOperatorScan.Concat(new[] { "scan OP100", "alert 1" }).ToArray());
-			app.WaitFor("== SummaryController");
+			app.Type(ToOperatorScan.Concat(new[] { "scan OP200", "alert 1", "pick pvCodes 2", "tap btnSaveIn", "alert 0" })
+				.Concat(ToOperatorScan).Concat(new[] { "scan OP100", "alert 1" }).ToArray());
+			app.WaitFor("txtOperator: OP100");
 			if (clockedInMeanwhile)
 			{
 				server.Get("api/ams/clockin?accountNumber=SITE1&OperatorNumber=OP100&OperationCode=PACK");

@@ -44,13 +44,16 @@ namespace BririLio.Tests
 			Assert.StartsWith("== PartTwoController (PartTwo)\n", Last(output));
 		}
 
-		[Fact]
-		public void ClockEvent_ClocksOut_ThenOpensPartThreeInPlaceOfPartTwo()
+		[Theory]
+		[InlineData("OP100", "Your clocking is saved.")]
+		[InlineData("OP200", "Your clocking could not be saved.")]
+		public void ClockEvent_ClocksOut_ThenOpensPartThreeInPlaceOfPartTwo(string code, string popup)
 		{
-			var output = Run("tap btnStart", "scan OP100", "alert 0", "tap btnStartScan", "scan OP100", "alert 0", "back");
+			var output = Run("tap btnStart", "scan OP100", "alert 0", "tap btnStartScan", "scan " + code, "alert 0", "back");
 
+			Assert.Contains("alert: " + popup, output);
 			Assert.Equal(new[] { "ViewController", "PartTwoController (PartTwo)", "ViewController", "UIViewController (PartThree)", "ViewController" }, Screens(output));
-			Assert.Contains("\"clockInOutStatus\":\"N\"", server.Get("api/ams/clockstatus?operatorNumber=OP100"));
+			Assert.Contains("\"clockInOutStatus\":\"N\"", server.Get("api/ams/clockstatus?operatorNumber=" + code));
 		}
 
 		[Fact]
