@@ -93,8 +93,8 @@ namespace BririLio.iOS
 
             Task<IRestResponse<SecEndpoint>> requestSecEndpoint = new RestClient(SettingsHelper.Instance.Settings.SecUrl + "/api/token")
                 .ExecuteTaskAsync<SecEndpoint>(new RestRequest(Method.POST).AddParameter("grant_type", "client_credentials"));
-            // The code is put into the query string as it was scanned, without escaping.
-            string exec = "ExecuteClockEvent?code=" + ScannedCode + "&resource=" + SettingsHelper.Instance.Settings.ApiResource;
+            // The code is put into the query string as it was scanned, escaped.
+            string exec = "ExecuteClockEvent?code=" + Uri.EscapeDataString(ScannedCode) + "&resource=" + SettingsHelper.Instance.Settings.ApiResource;
 
             requestSecEndpoint.ContinueWith(task =>
             {

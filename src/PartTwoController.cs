@@ -186,6 +186,14 @@ namespace BririLio.iOS
 
                     isOk = true;
                 }
+                else
+                {
+                    InvokeOnMainThread(() =>
+                    {
+                        UIAlertView alert = new UIAlertView("Error", "Something went wrong", null, "OK", null);
+                        alert.Show();
+                    });
+                }
 
             }
             else
@@ -212,10 +220,8 @@ namespace BririLio.iOS
         [GeneratedCode("iOS Designer", "1.0")]
         void BtnBackToMain_TouchUpInside(UIButton sender)
         {
-            var viewController = (ViewController)Storyboard.InstantiateViewController("ViewController");
-
             NavigationController.SetNavigationBarHidden(true, true);
-            NavigationController.PushViewController(viewController, true);
+            NavigationController.PopToRootViewController(true);
         }
 
         [Action("BtnStartScan_TouchUpInside:")]

@@ -102,10 +102,8 @@ namespace BririLio.iOS
         [GeneratedCode("iOS Designer", "1.0")]
         void BtnCancelIn_TouchUpInside(UIButton sender)
         {
-            var viewController = (ViewController)Storyboard.InstantiateViewController("ViewController");
-
             NavigationController.SetNavigationBarHidden(true, true);
-            NavigationController.PushViewController(viewController, true);
+            NavigationController.PopToRootViewController(true);
         }
 
         [Action("BtnSaveIn_TouchUpInside:")]
@@ -151,10 +149,8 @@ namespace BririLio.iOS
 
                     alertR.Clicked += (s, args) =>
                     {
-                        var viewController = (ViewController)Storyboard.InstantiateViewController("ViewController");
-
                         NavigationController.SetNavigationBarHidden(true, true);
-                        NavigationController.PushViewController(viewController, true);
+                        NavigationController.PopToRootViewController(true);
                     };
 
                     alertR.Show();

@@ -71,10 +71,8 @@ namespace BririLio.iOS
 
                         alertR.Clicked += (s, args) =>
                         {
-                            var viewController = (ViewController)Storyboard.InstantiateViewController("ViewController");
-
                             NavigationController.SetNavigationBarHidden(true, true);
-                            NavigationController.PushViewController(viewController, true);
+                            NavigationController.PopToRootViewController(true);
                         };
 
                         alertR.Show();
@@ -123,10 +121,8 @@ namespace BririLio.iOS
         [GeneratedCode("iOS Designer", "1.0")]
         void BtnCancel_TouchUpInside(UIButton sender)
         {
-            var viewController = (ViewController)Storyboard.InstantiateViewController("ViewController");
-
             NavigationController.SetNavigationBarHidden(true, true);
-            NavigationController.PushViewController(viewController, true);
+            NavigationController.PopToRootViewController(true);
         }
 
         [Action("BtnSaveOut_TouchUpInside:")]

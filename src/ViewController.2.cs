@@ -79,14 +79,14 @@ namespace BririLio.iOS
                         "client_credentials"));
                 // The lookup endpoint is ClockingHomeQuery, but the reply is read as
                 // ClockOutAdditionalProperties.
-                string exec = "ClockingHomeQuery?code=" + ScannedCode + "&resource=" +
+                string exec = "ClockingHomeQuery?code=" + Uri.EscapeDataString(ScannedCode) + "&resource=" +
                               SettingsHelper.Instance.Settings.ApiResource;
 
                 requestSecEndpoint.ContinueWith(task =>
                 {
                     IRestResponse<SecEndpoint> response = task.Result;
 
-                    // When the token request fails, nothing is shown to the user.
+                    // When the token request fails, the unknown-error popup is shown.
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
                         Task<IRestResponse<ClockOutAdditionalProperties>> request = new RestClient(
@@ -124,6 +124,9 @@ namespace BririLio.iOS
                             });
                         });
                     }
+                    else
+                        InvokeOnMainThread(() =>
+                            this.PopupAlert("Popup.Error.UnknownError".Translate(), () => { }));
                 });
             }
 
