@@ -8,7 +8,6 @@ using UIKit;
 using Newtonsoft.Json;
 using BririLio.iOS.Helpers;
 using BririLio.iOS.Models;
-using System.Runtime.CompilerServices;
 using ZXing.Mobile;
 
 namespace BririLio.iOS
@@ -28,13 +27,11 @@ namespace BririLio.iOS
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void DidReceiveMemoryWarning()
         {
             base.DidReceiveMemoryWarning();
@@ -43,7 +40,6 @@ namespace BririLio.iOS
         /// Opens the camera scanner. The continuation runs off the main thread, so HandleScanResult
         /// must marshal any UI work itself.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ScanCode()
         {
             var scanner = new MobileBarcodeScanner();
@@ -61,7 +57,6 @@ namespace BririLio.iOS
         /// Shows a clocked-in or already-in message. When the alert is dismissed it pushes
         /// PartThree, and this screen is popped right away.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PopupResponse(bool check)
         {
             InvokeOnMainThread(() =>
@@ -86,7 +81,6 @@ namespace BririLio.iOS
         /// Takes a token with client credentials, then posts a clock event for the scanned code
         /// with that token as a Bearer header.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void HandleScanResult(string result)
         {
             ScannedCode = result;
@@ -139,13 +133,11 @@ namespace BririLio.iOS
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         partial void BtnBackToMain_TouchUpInside(UIButton sender)
         {
             NavigationController.PopToRootViewController(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         partial void BtnStartScan_TouchUpInside(UIButton sender)
         {
             ScanCode();

@@ -6,7 +6,6 @@ using RestSharp;
 using UIKit;
 using Newtonsoft.Json;
 using BririLio.iOS.Models;
-using System.Runtime.CompilerServices;
 
 namespace BririLio.iOS
 {
@@ -34,7 +33,6 @@ namespace BririLio.iOS
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
@@ -49,19 +47,16 @@ namespace BririLio.iOS
             pvCodes.ShowSelectionIndicator = true;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void DidReceiveMemoryWarning()
         {
             base.DidReceiveMemoryWarning();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         partial void BtnCancelIn_TouchUpInside(UIButton sender)
         {
             NavigationController.PopViewController(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         partial void BtnSaveIn_TouchUpInside(UIButton sender)
         {
             NavigationController.PopToRootViewController(true);
@@ -81,7 +76,6 @@ namespace BririLio.iOS
                 if (codes != null) this.codes = codes;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public override void Selected(UIPickerView pickerView, nint row, nint component)
             {
                 // row comes from the picker and indexes codes directly.

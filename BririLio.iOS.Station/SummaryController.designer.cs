@@ -7,7 +7,6 @@
 using Foundation;
 using System;
 using System.CodeDom.Compiler;
-using System.Runtime.CompilerServices;
 using UIKit;
 
 namespace BririLio.iOS

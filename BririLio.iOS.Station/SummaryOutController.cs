@@ -6,7 +6,6 @@ using UIKit;
 using Newtonsoft.Json;
 using BririLio.iOS.Helpers;
 using BririLio.iOS.Models;
-using System.Runtime.CompilerServices;
 
 namespace BririLio.iOS
 {
@@ -27,7 +26,6 @@ namespace BririLio.iOS
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
@@ -48,7 +46,6 @@ namespace BririLio.iOS
             btnCancel.Layer.CornerRadius = 25;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void DidReceiveMemoryWarning()
         {
             base.DidReceiveMemoryWarning();
@@ -58,7 +55,6 @@ namespace BririLio.iOS
         /// Shows the clock-out result, then pushes PartThree when the alert is dismissed. This
         /// screen is popped right after the alert is shown.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PopupResponse(bool check)
         {
             InvokeOnMainThread(() =>
@@ -79,13 +75,11 @@ namespace BririLio.iOS
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         partial void BtnCancel_TouchUpInside(UIButton sender)
         {
             NavigationController.PopViewController(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         partial void BtnSaveOut_TouchUpInside(UIButton sender)
         {
             // OK only returns to the root here and sends no request.

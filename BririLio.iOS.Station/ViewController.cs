@@ -8,7 +8,6 @@ using System.Net;
 using Newtonsoft.Json;
 using BririLio.iOS.Helpers;
 using BririLio.iOS.Models;
-using System.Runtime.CompilerServices;
 using ZXing.Mobile;
 
 namespace BririLio.iOS
@@ -29,7 +28,6 @@ namespace BririLio.iOS
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
@@ -38,7 +36,6 @@ namespace BririLio.iOS
             NameTTT.TextColor = UIColor.White;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void DidReceiveMemoryWarning()
         {
             base.DidReceiveMemoryWarning();
@@ -47,7 +44,6 @@ namespace BririLio.iOS
         /// The scan continuation runs off the main thread. A null result, such as a cancelled scan,
         /// does nothing.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ScanCode()
         {
             var scanner = new MobileBarcodeScanner();
@@ -59,7 +55,6 @@ namespace BririLio.iOS
                 });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void HandleScanResult(string result)
         {
             bool valid;
@@ -138,7 +133,6 @@ namespace BririLio.iOS
                             this.GetViewController("PartTwo"), true)));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         partial void BtnStart_TouchUpInside(UIButton sender)
         {
             ScanCode();
