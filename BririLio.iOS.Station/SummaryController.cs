@@ -36,8 +36,7 @@ namespace BririLio.iOS
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
-            ClockingHomeQueryModel dataHelper = new ClockingHomeQueryModel();
-            dataHelper = JsonConvert.DeserializeObject<ClockingHomeQueryModel>(DataHelper);
+            ClockingHomeQueryModel dataHelper = JsonConvert.DeserializeObject<ClockingHomeQueryModel>(DataHelper);
             txtAccountNumber.Text = dataHelper.fullName;
             txtOperator.Text = dataHelper.userName;
             btnCancelIn.SetTitle("Cancel".Translate(), new UIControlState());

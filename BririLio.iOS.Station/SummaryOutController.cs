@@ -29,10 +29,9 @@ namespace BririLio.iOS
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
-            ClockOutAdditionalProperties dataHelper = new ClockOutAdditionalProperties();
             // The labels show the server strings exactly as they arrive. Hours and date are not
             // parsed or formatted here.
-            dataHelper = JsonConvert.DeserializeObject<ClockOutAdditionalProperties>(DataHelper);
+            ClockOutAdditionalProperties dataHelper = JsonConvert.DeserializeObject<ClockOutAdditionalProperties>(DataHelper);
             txtAccountNumber.Text = dataHelper.fullName;
             txtDate.Text = dataHelper.clockedInOn;
             txtOperator.Text = dataHelper.userName;

@@ -57,11 +57,9 @@ namespace BririLio.iOS
 
         private void HandleScanResult(string result)
         {
-            bool valid;
-
             // Only codes with a leading "-" are looked up. Any other code shows the invalid-code
             // popup and makes no request.
-            valid = result.StartsWith("-");
+            bool valid = result.StartsWith("-");
 
             if (valid)
             {
@@ -107,12 +105,10 @@ namespace BririLio.iOS
 
                                 // The result goes back to JSON so SummaryOutController can take it
                                 // as a string through DataHelper.
-                                string serializedDataHelper =
-                                    Newtonsoft.Json.JsonConvert.SerializeObject(historyTask.Result.Data);
                                 var summary =
                                     (SummaryOutController)
                                     Storyboard.InstantiateViewController("SummaryOutController");
-                                summary.DataHelper = serializedDataHelper;
+                                summary.DataHelper = JsonConvert.SerializeObject(historyTask.Result.Data);
 
                                 // Pushed without animation.
                                 NavigationController.PushViewController(summary, false);

@@ -40,10 +40,8 @@ namespace BririLio.iOS
             {
                 strings.Add(item.OperationCode);
             }
-            var codes = strings.ToArray();
 
-
-            pvCodes.Model = new CodeModel(codes);
+            pvCodes.Model = new CodeModel(strings.ToArray());
         }
 
         public override void DidReceiveMemoryWarning()
@@ -69,7 +67,7 @@ namespace BririLio.iOS
 
             public override void Selected(UIPickerView pickerView, nint row, nint component)
             {
-                SelectedCode = codes[pickerView.SelectedRowInComponent(0)].ToString();
+                SelectedCode = codes[pickerView.SelectedRowInComponent(0)];
             }
 
             public override nfloat GetRowHeight(UIPickerView picker, nint component)
@@ -127,12 +125,9 @@ namespace BririLio.iOS
                 UserDialogs.Instance.ShowLoading("Saving data...");
             });
 
-            ClockInOutResponse response = new ClockInOutResponse();
-
             API _api = new API();
             var request = new RestRequest("api/ams/clockin?accountNumber=" + model.AccountNumber + "&OperatorNumber=" + model.OperatorNumber + "&OperationCode=" + SelectedCode, Method.GET);
             var r = await _api.GetClient().ExecuteAsync(request);
-            string json = r.Content;
 
             InvokeOnMainThread(() =>
             {
@@ -141,7 +136,7 @@ namespace BririLio.iOS
 
             if (r.IsSuccessful)
             {
-                response = JsonConvert.DeserializeObject<ClockInOutResponse>(json);
+                var response = JsonConvert.DeserializeObject<ClockInOutResponse>(r.Content);
 
                 InvokeOnMainThread(() =>
                 {

@@ -48,13 +48,9 @@ namespace BririLio.iOS
                     UserDialogs.Instance.ShowLoading("Saving data...");
                 });
 
-
-                ClockInOutResponse response = new ClockInOutResponse();
-
                 API _api = new API();
                 var request = new RestRequest("api/ams/clockout?accountNumber=" + model.AccountNumber + "&OperatorNumber=" + model.OperatorNumber, Method.GET);
                 var r = await _api.GetClient().ExecuteAsync(request);
-                string json = r.Content;
 
                 InvokeOnMainThread(() =>
                 {
@@ -63,7 +59,7 @@ namespace BririLio.iOS
 
                 if (r.IsSuccessful)
                 {
-                    response = JsonConvert.DeserializeObject<ClockInOutResponse>(json);
+                    var response = JsonConvert.DeserializeObject<ClockInOutResponse>(r.Content);
 
                     InvokeOnMainThread(() =>
                     {

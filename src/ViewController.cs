@@ -1,6 +1,7 @@
 using ZXing.Mobile;
 using Foundation;
 using System;
+using System.Collections.Generic;
 using UIKit;
 using Acr.UserDialogs;
 using ZXing;
@@ -119,8 +120,7 @@ namespace BririLio.iOS
 				if (response.IsSuccessful)
 				{
 					
-					model.Codes = new System.Collections.Generic.List<DepartmentCode>();
-					model.Codes = JsonConvert.DeserializeObject<System.Collections.Generic.List<DepartmentCode>>(response.Content);
+					model.Codes = JsonConvert.DeserializeObject<List<DepartmentCode>>(response.Content);
 					
 					if (model.Codes.Count > 0)
 					{

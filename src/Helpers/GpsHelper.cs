@@ -37,9 +37,6 @@ namespace BririLio.iOS.Helpers
 				Debug.WriteLine(ex);
 			}
 
-			if (position == null)
-				return null;
-
 			return position;
 		}
 	}
