@@ -102,14 +102,14 @@ namespace BririLio.iOS
                     Task<IRestResponse> requestChange = new RestClient(SettingsHelper.Instance.Settings.WebUrl + "/api/" + exec)
                         .ExecuteTaskAsync(new RestRequest(Method.POST).AddHeader("Authorization",
                             "Bearer " + response.Data.accessToken));
-                    requestChange.ContinueWith(historyTask =>
+                    requestChange.ContinueWith(clockEventTask =>
                     {
                         // The RestSharp continuation is not on the main thread, and alerts and
                         // navigation must run there.
                         InvokeOnMainThread(() =>
                         {
                             var navigation = NavigationController;
-                            if (historyTask.Result.StatusCode == HttpStatusCode.OK)
+                            if (clockEventTask.Result.StatusCode == HttpStatusCode.OK)
                                 this.PopupAlert(
                                     "Popup.Save.Ok".Translate(),
                                     () => navigation.PushViewController(

@@ -87,14 +87,14 @@ namespace BririLio.iOS
                             .ExecuteTaskAsync<ClockOutAdditionalProperties>(new RestRequest(Method.GET)
                                 .AddHeader("Authorization", "Bearer " + response.Data.accessToken)
                                 .AddHeader("Content-Type", "application/json"));
-                        request.ContinueWith(historyTask =>
+                        request.ContinueWith(queryTask =>
                         {
                             InvokeOnMainThread(() =>
                             {
                                 // RestSharp leaves Data null when the body can't be deserialized.
                                 // That case is treated as an unknown code, and the alert leads to
                                 // PartTwo.
-                                if (historyTask.Result.Data == null)
+                                if (queryTask.Result.Data == null)
                                 {
                                     this.PopupAlert(
                                         "Popup.Error.InvalidCode".Translate(),
@@ -108,7 +108,7 @@ namespace BririLio.iOS
                                 var summary =
                                     (SummaryOutController)
                                     Storyboard.InstantiateViewController("SummaryOutController");
-                                summary.DataHelper = JsonConvert.SerializeObject(historyTask.Result.Data);
+                                summary.DataHelper = JsonConvert.SerializeObject(queryTask.Result.Data);
 
                                 // Pushed without animation.
                                 NavigationController.PushViewController(summary, false);
