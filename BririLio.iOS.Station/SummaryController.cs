@@ -39,8 +39,8 @@ namespace BririLio.iOS
             ClockingHomeQueryModel dataHelper = JsonConvert.DeserializeObject<ClockingHomeQueryModel>(DataHelper);
             txtAccountNumber.Text = dataHelper.fullName;
             txtOperator.Text = dataHelper.userName;
-            btnCancelIn.SetTitle("Cancel".Translate(), new UIControlState());
-            btnSaveIn.SetTitle("OK", new UIControlState());
+            btnCancelIn.SetTitle("Cancel".Translate(), UIControlState.Normal);
+            btnSaveIn.SetTitle("OK", UIControlState.Normal);
             // CodeModel accepts a null clockCodes and shows an empty picker.
             pvCodes.Model = new CodeModel(dataHelper.clockCodes);
             pvCodes.ShowSelectionIndicator = true;

@@ -38,8 +38,8 @@ namespace BririLio.iOS
             txtCode.Text = dataHelper.clockCode;
             txtHours.Text = dataHelper.currentHours;
 
-            btnSaveOut.SetTitle("OK", new UIControlState());
-            btnCancel.SetTitle("Cancel".Translate(), new UIControlState());
+            btnSaveOut.SetTitle("OK", UIControlState.Normal);
+            btnCancel.SetTitle("Cancel".Translate(), UIControlState.Normal);
             // A radius of 25 gives fully round ends only on a 50-point-tall button.
             btnSaveOut.Layer.CornerRadius = 25;
             btnCancel.Layer.CornerRadius = 25;
